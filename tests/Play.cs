@@ -1,4 +1,4 @@
-// Runs levels frame by frame on the UnityEngine stand-in.
+// Runs the levels as the start builds them (example/Levels.cs), frame by frame on the UnityEngine stand-in.
 using System;
 using UnityEngine;
 using Xunit;
@@ -8,6 +8,17 @@ using Xunit;
 static class Play
 {
     public const float frame = 0.02f;
+
+    // loads "menu" (0) or "game" (1) on a 960×640 screen and tells the player, where there is one
+    public static GameObject Level(int index, int android = 0)
+    {
+        Levels.android = android;
+        Screen.width = 960;
+        Screen.height = 640;
+        Levels.Register();
+        Host.Load(index);
+        return GameObject.Find("controller");
+    }
 
     // an empty level for the small parts
     public static void Empty()

@@ -56,8 +56,8 @@ namespace UnityEngine
                 Remove(child.gameObject);
         }
 
-        // one frame: Main and Start before a behaviour's first Update, Update, contacts, then what was destroyed
-        // goes and a level asked for loads. Tells whether a level loaded.
+        // one frame: Main and Start before a behaviour's first Update or contact, Update, contacts, then what was
+        // destroyed goes and a level asked for loads. Tells whether a level loaded.
         public static bool Frame(float deltaTime, Vector3 mousePosition, bool button0, bool button1)
         {
             Time.deltaTime = deltaTime;
@@ -69,18 +69,11 @@ namespace UnityEngine
             foreach (Collider box in Object.FindObjectsOfType<Collider>())
                 stood[box] = box.transform.position;
             MonoBehaviour[] behaviours = Behaviours(objects);
-            foreach (MonoBehaviour b in behaviours)
-            {
-                if (b.enabled && !b.started && b.gameObject)
-                {
-                    b.started = true;
-                    Send(b, "Main");
-                    Send(b, "Start");
-                }
-            }
+            Begin(behaviours);
             foreach (MonoBehaviour b in behaviours)
                 if (b.enabled && b.started && b && b.gameObject)
                     Send(b, "Update");
+            Begin(Behaviours(objects)); // what this frame made is started before its first contact
             Touch(stood);
             foreach (GameObject o in objects.ToArray())
             {
@@ -94,6 +87,19 @@ namespace UnityEngine
             Load(nextLevel);
             nextLevel = -1;
             return true;
+        }
+
+        private static void Begin(MonoBehaviour[] behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours)
+            {
+                if (b.enabled && !b.started && b.gameObject)
+                {
+                    b.started = true;
+                    Send(b, "Main");
+                    Send(b, "Start");
+                }
+            }
         }
 
         private static void Destroyed(GameObject o)
@@ -140,20 +146,35 @@ namespace UnityEngine
                             SendAll(a.gameObject, "OnCollisionEnter", new Collision(b.gameObject, point));
                             SendAll(b.gameObject, "OnCollisionEnter", new Collision(a.gameObject, point));
                         }
-                        // the one whose move made the overlap goes back, or both where it takes both
+                        // one that moved goes back where it stood, on as few axes as keep the two apart
                         Vector3 sa, sb;
                         if (!stood.TryGetValue(a, out sa) || !stood.TryGetValue(b, out sb) || a.Overlaps(sa, b, sb))
                             continue;
-                        bool backA = !a.Overlaps(sa, b, pb), backB = !a.Overlaps(pa, b, sb);
-                        if (backA || !backB)
+                        if (!Back(a, sa, b) && !Back(b, sb, a))
+                        {
                             a.transform.position = sa;
-                        if (backB || !backA)
                             b.transform.position = sb;
+                        }
                         back = true;
                     }
                 }
             }
             contacts = touching;
+        }
+
+        private static bool Back(Collider box, Vector3 stood, Collider other)
+        {
+            Vector3 moved = box.transform.position;
+            Vector3[] tries = { new Vector3(stood.x, moved.y, moved.z), new Vector3(moved.x, moved.y, stood.z), stood };
+            foreach (Vector3 p in tries)
+            {
+                if (!box.Overlaps(p, other, other.transform.position))
+                {
+                    box.transform.position = p;
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static MonoBehaviour[] Behaviours(List<GameObject> of)

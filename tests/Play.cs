@@ -1,7 +1,9 @@
 // Runs the levels as the start builds them (example/Levels.cs), frame by frame on the UnityEngine stand-in.
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -20,9 +22,38 @@ static class Play
         return GameObject.Find("controller");
     }
 
+    // the game level with the road cleared: no cops, no traffic, no thief
+    public static GameObject Quiet(int android = 0)
+    {
+        GameObject player = Level(1, android);
+        police_status status = player.GetComponent<police_status>();
+        status.cop1c = 2;
+        status.cop2c = 2;
+        player.GetComponent<car_resp>().resp_time_max = 1000;
+        Object.Destroy(GameObject.Find("thief"));
+        return player;
+    }
+
+    // sets a private field of a script: the barricade and spikes timers
+    public static void Set(object script, string field, object value)
+    {
+        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, value);
+    }
+
+    // a copy of a traffic car on the road, as car_resp makes it
+    public static car_AI Traffic(float x, float z, float yaw, float speed)
+    {
+        GameObject car = (GameObject)Object.Instantiate(GameObject.Find("car_02"), new Vector3(x, 0, z), Quaternion.Euler(0, yaw, 0));
+        car_AI ai = car.GetComponent<car_AI>();
+        ai.enabled = true;
+        ai.speed = speed;
+        return ai;
+    }
+
     // an empty level for the small parts
     public static void Empty()
     {
+        Levels.Register();
         Host.Load(Host.Level("empty", delegate { }));
     }
 

@@ -92,6 +92,7 @@ public static class Levels
         GameObject cop = Car("cop", 0, 0, null);
         controller_cop chase = cop.AddComponent<controller_cop>();
         chase.cop_number = number;
+        chase.speed = 10;
         chase.accelerate = 9;
         chase.agr = 3;
         chase.max_hp = 100;

@@ -64,10 +64,10 @@ static class Play
     }
 
     // runs until done, for at most that many seconds; tells whether it got done
-    public static bool Until(Func<bool> done, float seconds, bool button0 = false, bool button1 = false, Vector3 mouse = default(Vector3))
+    public static bool Until(Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds && !done(); t += frame)
-            Host.Frame(frame, mouse, button0, button1);
+            Host.Frame(frame, default(Vector3), false, false);
         return done();
     }
 }

@@ -26,6 +26,7 @@ public class controller_cop : MonoBehaviour
     int left_ray;
     int right_ray;
     public RaycastHit hit;
+    RaycastHit left_hit;
     public GameObject skin; // скин полицейской машины
     public GameObject smoke1;
     public GameObject smoke2;
@@ -62,8 +63,8 @@ public class controller_cop : MonoBehaviour
         {
             act = 1;
             action = 1;
-            if (hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
-                speed -= tdt*5*(2.8f-hit.distance);
+            if (left_hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+                speed -= tdt*5*(2.8f-left_hit.distance);
         }
         if (right_ray == 1)
         {
@@ -256,11 +257,11 @@ public class controller_cop : MonoBehaviour
     {
         if (timer >= 0 == false)
         {
-            if (Physics.Raycast(new Vector3(transform.position.x - 0.44f, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hit, 5))
+            if (Physics.Raycast(new Vector3(transform.position.x - 0.44f, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out left_hit, 5))
             {
-                if (hit.collider.gameObject.tag == "car")
-                    if (hit.collider.gameObject.name == "controller")
-                        if (hit.distance >= 3.3f == false)
+                if (left_hit.collider.gameObject.tag == "car")
+                    if (left_hit.collider.gameObject.name == "controller")
+                        if (left_hit.distance >= 3.3f == false)
                             if (transform.position.x <= 1.5f == false)
                             {
                                 act = -1;

@@ -22,6 +22,7 @@ public class controller_thief : MonoBehaviour
     int left_ray;
     int right_ray;
     public RaycastHit hit;
+    RaycastHit left_hit;
     public GameObject skin;
     public GameObject smoke1;
     public GameObject smoke2;
@@ -51,8 +52,8 @@ public class controller_thief : MonoBehaviour
         {
             act = 1;
             action = 1;
-            if (hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
-                speed -= tdt * 5 * (2.8f - hit.distance);
+            if (left_hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+                speed -= tdt * 5 * (2.8f - left_hit.distance);
         }
         if (right_ray == 1)
         {
@@ -163,9 +164,9 @@ public class controller_thief : MonoBehaviour
 
     public virtual void Ray_pivots()
     {
-        if (Physics.Raycast(new Vector3(transform.position.x - 0.44f, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hit, 5))
+        if (Physics.Raycast(new Vector3(transform.position.x - 0.44f, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out left_hit, 5))
         {
-            if (hit.collider.gameObject.tag == "car")
+            if (left_hit.collider.gameObject.tag == "car")
                left_ray = 1;
         }
         else

@@ -134,6 +134,11 @@ public class PoliceTests
         cop.speed = 8;
         Play.Run(1);
         Assert.True(o.transform.position.x < 2.2f);
+        cop.speed = 6;
+        Play.Set(cop, "timer", 0f);
+        GameObject.Find("car_02").transform.position = o.transform.position + new Vector3(-0.84f, 0, 2.6f);
+        Play.Run(Play.frame);
+        Assert.InRange(cop.speed - (6 - Play.frame * 5 * (2.8f - (GameObject.Find("car_02").transform.position.z - 0.6f - o.transform.position.z))), -0.001f, 0.001f);
     }
 
     [Fact]

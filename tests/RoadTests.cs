@@ -61,6 +61,10 @@ public class RoadTests
         Transform car = GameObject.Find("car_02").transform;
         Play.Run(1);
         Assert.True(thief.transform.position.z > 26);
+        thief.speed = 5;
+        car.position = thief.transform.position + new Vector3(-0.84f, 0, 2.6f);
+        Play.Run(Play.frame);
+        Assert.InRange(thief.speed - (5 - Play.frame * 5 * (2.8f - (car.position.z - 0.6f - thief.transform.position.z))), -0.001f, 0.001f);
         car.position = thief.transform.position + new Vector3(0, 0, 4.5f);
         Play.Run(0.5f);
         Assert.True(Math.Abs(thief.transform.position.x) > 0.3f);

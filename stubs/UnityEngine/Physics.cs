@@ -76,6 +76,8 @@ namespace UnityEngine
                 hitInfo.point = origin + direction * enter;
                 hitInfo.collider = box;
             }
+            if (hitInfo.collider == null)
+                hitInfo = new RaycastHit(); // as Unity leaves it on a miss: distance 0
             return hitInfo.collider != null;
         }
     }

@@ -35,9 +35,8 @@ public void level1() {
 	star1.color = newColor;
 	if(cop1c<2) {
 		GameObject o = (GameObject)Instantiate(cop1, transform.position+new Vector3(0,0,Random.Range(-25,-15)), cop1.transform.rotation);
-		int xxx=Random.Range(-2,2);
 		Vector3 pos = o.transform.position;
-		pos.x=xxx;
+		pos.x=Random.Range(-2,2);
 		o.transform.position=pos;
 		cop1c++;
 		}
@@ -49,17 +48,15 @@ public void level2() {
 	star2.color = newColor;
 	if(cop1c<1) {
 		GameObject o = (GameObject)Instantiate(cop1, transform.position+new Vector3(0,0,Random.Range(-25,-15)), cop1.transform.rotation);
-		int xxx=Random.Range(-2,2);
 		Vector3 pos = o.transform.position;
-		pos.x=xxx;
+		pos.x=Random.Range(-2,2);
 		o.transform.position=pos;
 		cop1c++;
 		}
 	if(cop2c<2) {
 		GameObject o = (GameObject)Instantiate(cop2, transform.position+new Vector3(0,0,Random.Range(-25,-15)), cop2.transform.rotation);
-		int xxx=Random.Range(-2,2);
 		Vector3 pos = o.transform.position;
-		pos.x=xxx;
+		pos.x=Random.Range(-2,2);
 		o.transform.position=pos;
 		cop2c++;
 		}
@@ -72,9 +69,8 @@ public void Baricade() {
 		baric-=tdt;
 	if(baric < 0) {
 		auto_baricade.transform.position = transform.position+new Vector3(0,0,45);
-		int xxx=0;
 		Vector3 pos = auto_baricade.transform.position;
-		pos.x=xxx;
+		pos.x=0;
 		auto_baricade.transform.position=pos;						
 		GetComponent<car_resp>().enabled = false;
 		baric = 0;
@@ -83,9 +79,8 @@ public void Baricade() {
 		GetComponent<car_resp>().enabled = true;
 		baric = Random.Range(30/level,70/level);
 		
-		int xxx=111;
 		Vector3 pos = auto_baricade.transform.position;
-		pos.y=xxx;
+		pos.y=111;
 		auto_baricade.transform.position=pos;
 		
 		auto_baricade.GetComponent<auto_baricade1>().refresh = 0;
@@ -100,15 +95,13 @@ public void Shipis() {
 	if(shipic < 0) {
 		shipi.transform.position = transform.position+new Vector3(0,0,45);
 		if(shipi.transform.position.x > 1.5f) {
-			float xxx=1.5f;
 			Vector3 pos = shipi.transform.position;
-			pos.x=xxx;
+			pos.x=1.5f;
 			shipi.transform.position=pos;	
 			}
 		if(shipi.transform.position.x < -1.5f) {
-			float xxx=-1.5f;
 			Vector3 pos = shipi.transform.position;
-			pos.x=xxx;
+			pos.x=-1.5f;
 			shipi.transform.position=pos;	
 			}
 		shipi.GetComponent<shipi1>().enabled = false;
@@ -119,9 +112,8 @@ public void Shipis() {
 		GetComponent<car_resp>().enabled = true;
 		shipic = Random.Range(30/level,70/level);
 		
-		int xxx=111;
 		Vector3 pos = shipi.transform.position;
-		pos.y=xxx;
+		pos.y=111;
 		shipi.transform.position=pos;
 		
 		shipi.GetComponent<shipi1>().enabled = false;

@@ -14,9 +14,8 @@ public class main_menu : MonoBehaviour {
 	// Use this for initialization
     public void Start()
     {
-        int a = 1;
         Color c = bg.color;
-        c.a = a;
+        c.a = 1;
         bg.color = c;
 	}
 	
@@ -34,12 +33,9 @@ public class main_menu : MonoBehaviour {
         }
         else
         {
-            int a;
-            a = 0;
-            Vector3 b;
-            b = buttons.transform.position;
-            b.y = a;
-            buttons.transform.position = b;
+            Vector3 pos = buttons.transform.position;
+            pos.y = 0;
+            buttons.transform.position = pos;
 
         }
 
@@ -47,18 +43,14 @@ public class main_menu : MonoBehaviour {
         {
             if (play1.HitTest(Input.mousePosition))
             {
-                int a;
-                a = 0;
                 Color c = play1.color;
-                c.a = a;
+                c.a = 0;
                 play1.color = c;
             }
             if (exit1.HitTest(Input.mousePosition))
             {
-                int a;
-                a = 0;
                 Color c = exit1.color;
-                c.a = a;
+                c.a = 0;
                 exit1.color = c;
                 Application.Quit();
             }
@@ -67,12 +59,9 @@ public class main_menu : MonoBehaviour {
         {
             if (play1.color.a == 0)
             {
-                int a;
-                a = 2;
-                Vector3 b;
-                b = buttons.transform.position;
-                b.y = a;
-                buttons.transform.position = b;
+                Vector3 pos = buttons.transform.position;
+                pos.y = 2;
+                buttons.transform.position = pos;
             }
         }
 

@@ -47,15 +47,15 @@ public class controller_cop : MonoBehaviour
         tdt = Time.deltaTime;
         timer -= tdt;
         agr_time-=tdt;
-        if (agr_time >= agr_wait==false)
+        if (agr_time < agr_wait)
         {
             agr_wait = Random.Range(agr*-1,-1);
             agr_time = Random.Range(0.8f,3f);
         }
         
         transform.Translate(Vector3.forward*tdt*speed);
-        if (transform.position.x>2.5f||transform.position.x>=-2.5f==false)
-            if (speed <= 3.29f == false)
+        if (transform.position.x>2.5f||transform.position.x<-2.5f)
+            if (speed > 3.29f)
                 speed -= tdt * 10;
 
         Ray_pivots();
@@ -63,24 +63,24 @@ public class controller_cop : MonoBehaviour
         {
             act = 1;
             action = 1;
-            if (left_hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+            if (left_hit.distance < 2.8f && speed > 1 && speed > 0)
                 speed -= tdt*5*(2.8f-left_hit.distance);
         }
         if (right_ray == 1)
         {
             act = -1;
             action = 1;
-            if (hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+            if (hit.distance < 2.8f && speed > 1 && speed > 0)
                 speed -= tdt * 5 * ((2.8f - hit.distance)*2);
         }
         if (left_ray == 1 && right_ray == 1)
         {
             if (action == 0)
             {
-                if (transform.position.x <= 1.7f == false)
+                if (transform.position.x > 1.7f)
                     act = -1;
-                if (transform.position.x >= 1.7f == false)
-                    if (transform.position.x <= -3 == false)
+                if (transform.position.x < 1.7f)
+                    if (transform.position.x > -3)
                         act = 1;
                 action = 1;
             }
@@ -88,32 +88,32 @@ public class controller_cop : MonoBehaviour
         else if (left_ray == 0 && right_ray == 0)
             action = 0;
 
-        if (transform.position.x >= -2 == false && action == 0)
+        if (transform.position.x < -2 && action == 0)
         {
             act = 1;
             action = 1;
         }
-        if (transform.position.x <= 2 == false && action == 0)
+        if (transform.position.x > 2 && action == 0)
         {
             act = -1;
             action = 1;
         }
 
-        if (controller1.transform.position.z+1.5f <= transform.position.z == false)
+        if (controller1.transform.position.z+1.5f > transform.position.z)
         {
             max_speed = accelerate + (controller1.transform.position.z - transform.position.z) / 3;
-            if (speed <= max_speed + 1 == false)
+            if (speed > max_speed + 1)
                 speed = max_speed+1;
         }
         else
         {
             max_speed = controller1.GetComponent<controller>().max_speed;
             speed = controller1.GetComponent<controller>().speed+Random.Range(-1.5f,1.5f);
-            if (controller1.transform.position.z+2.5f >= transform.position.z == false)
+            if (controller1.transform.position.z+2.5f < transform.position.z)
                 speed -= tdt * 6;
-            if (agr_time <= 0 == false)
+            if (agr_time > 0)
             {
-                if (transform.position.x >= controller1.transform.position.x == false)
+                if (transform.position.x < controller1.transform.position.x)
                 {
                     if (action == 0)
                     {
@@ -134,12 +134,12 @@ public class controller_cop : MonoBehaviour
             }
         }
 
-        if (controller1.transform.position.z-1.5f >= transform.position.z == false)
+        if (controller1.transform.position.z-1.5f < transform.position.z)
         {
-            if (Vector3.Distance(controller1.transform.position, transform.position) >= 4 == false && controller1.GetComponent<controller>().speed >= 3 == false)
+            if (Vector3.Distance(controller1.transform.position, transform.position) < 4 && controller1.GetComponent<controller>().speed < 3)
             {
                 timers-=tdt;
-                if (timers >= 0 == false)
+                if (timers < 0)
                 {
                     if (defeat.color.a == 0 && menu == 0)
                     {
@@ -149,12 +149,12 @@ public class controller_cop : MonoBehaviour
                         cameraPivot.GetComponent<rotate_y>().enabled = true;
                         controller1.GetComponent<police_status>().enabled = false;
 
-                        if (PlayerPrefs.GetInt("maxs") >= Mathf.Floor(transform.position.z) * 4 == false)
+                        if (PlayerPrefs.GetInt("maxs") < Mathf.Floor(transform.position.z) * 4)
                             PlayerPrefs.SetInt("maxs", (int)(Mathf.Floor(transform.position.z) * 4));
                     }
                    
                     controller1.GetComponent<controller>().max_speed = 0;
-                    if (controller1.GetComponent<controller>().speed <= 0.1f == false)
+                    if (controller1.GetComponent<controller>().speed > 0.1f)
                         controller1.GetComponent<controller>().speed = controller1.GetComponent<controller>().speed - Time.deltaTime * 1.5f;
                     else
                         controller1.GetComponent<controller>().speed = 0;
@@ -163,9 +163,9 @@ public class controller_cop : MonoBehaviour
         }
         else
             timers = 2.8f;
-        if (defeat.color.a <= 0 == false)
+        if (defeat.color.a > 0)
         {
-            if (defeat.color.a <= 1 == false)
+            if (defeat.color.a > 1)
             {
                 if (Input.GetMouseButton(0))
                     Application.LoadLevel (Application.loadedLevel);
@@ -180,7 +180,7 @@ public class controller_cop : MonoBehaviour
         }   
 
         Effects();
-        if(speed >= 0 == false)
+        if(speed < 0)
             speed = 0;
         PCcontrol();
     }
@@ -192,7 +192,7 @@ public class controller_cop : MonoBehaviour
             if (act == -1)
             {
                 transform.Translate(-Vector3.right * tdt * (speed / (skin.transform.eulerAngles.y - 257)) * 1.4f);
-                if (skin.transform.eulerAngles.y <= 260 == false)
+                if (skin.transform.eulerAngles.y > 260)
                 {
                     float a = skin.transform.eulerAngles.y - tdt * (skin.transform.eulerAngles.y - 260) * 2.2f;
                     Vector3 b = skin.transform.eulerAngles;
@@ -206,13 +206,13 @@ public class controller_cop : MonoBehaviour
                     b.y = a;
                     skin.transform.eulerAngles = b;
                 }
-                if (speed <= 8 == false)
+                if (speed > 8)
                     speed -= tdt*1;
             }
             if (act == 1)
             {
                 transform.Translate(Vector3.right * tdt * (speed / (283 - skin.transform.eulerAngles.y)) * 1.4f);
-                if (skin.transform.eulerAngles.y >= 280 == false)
+                if (skin.transform.eulerAngles.y < 280)
                 {
                     float a = skin.transform.eulerAngles.y + tdt * (280 - skin.transform.eulerAngles.y) * 2.2f;
                     Vector3 b = skin.transform.eulerAngles;
@@ -226,13 +226,13 @@ public class controller_cop : MonoBehaviour
                     b.y = a;
                     skin.transform.eulerAngles = b;
                 }
-                if (speed <= 8 == false)
+                if (speed > 8)
                     speed -= tdt*1;
             }
         }
         else
         {
-            if (skin.transform.eulerAngles.y >= 270.4f == false)
+            if (skin.transform.eulerAngles.y < 270.4f)
             {
                 float a = skin.transform.eulerAngles.y + tdt * 10;
                 Vector3 b = skin.transform.eulerAngles;
@@ -240,7 +240,7 @@ public class controller_cop : MonoBehaviour
                 skin.transform.eulerAngles = b;
                 transform.Translate(Vector3.right * tdt * (speed / 12) * (-1));
             }
-            if (skin.transform.eulerAngles.y <= 269.6f == false)
+            if (skin.transform.eulerAngles.y > 269.6f)
             {
                 float a = skin.transform.eulerAngles.y - tdt * 10;
                 Vector3 b = skin.transform.eulerAngles;
@@ -248,21 +248,21 @@ public class controller_cop : MonoBehaviour
                 skin.transform.eulerAngles = b;
                 transform.Translate(Vector3.right * tdt * (speed / 12));
             }
-            if (speed >= max_speed == false)
+            if (speed < max_speed)
                 speed += tdt * 3;
         }
     }
     
     public virtual void Ray_pivots()
     {
-        if (timer >= 0 == false)
+        if (timer < 0)
         {
             if (Physics.Raycast(new Vector3(transform.position.x - 0.44f, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out left_hit, 5))
             {
                 if (left_hit.collider.gameObject.tag == "car")
                     if (left_hit.collider.gameObject.name == "controller")
-                        if (left_hit.distance >= 3.3f == false)
-                            if (transform.position.x <= 1.5f == false)
+                        if (left_hit.distance < 3.3f)
+                            if (transform.position.x > 1.5f)
                             {
                                 act = -1;
                                 action = 1;
@@ -288,7 +288,7 @@ public class controller_cop : MonoBehaviour
             if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hitwarn, 1))
             {
                 if (hits == 0)
-                    if (speed <= 7.5f == false)
+                    if (speed > 7.5f)
                     {
                         GameObject clone = null;
                         clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
@@ -309,8 +309,8 @@ public class controller_cop : MonoBehaviour
             {
                 if (hit.collider.gameObject.tag == "car")
                     if (hit.collider.gameObject.name == "controller")
-                        if (hit.distance >= 3.3f == false)
-                            if (transform.position.x >= -1.5f == false)
+                        if (hit.distance < 3.3f)
+                            if (transform.position.x < -1.5f)
                             {
                                 act = 1;
                                 action = 1;
@@ -335,8 +335,8 @@ public class controller_cop : MonoBehaviour
             timer = 0.15f;
 
 
-            if (controller1.GetComponent<controller>().speed>=6==false)
-                if (transform.position.x >= controller1.transform.position.x == false)
+            if (controller1.GetComponent<controller>().speed<6)
+                if (transform.position.x < controller1.transform.position.x)
                 {
                     act = 1;
                     action = 1;
@@ -353,19 +353,19 @@ public class controller_cop : MonoBehaviour
 
     public virtual void Effects()
     {
-        if (Vector3.Distance(controller1.transform.position, transform.position) >= 6 == false)
+        if (Vector3.Distance(controller1.transform.position, transform.position) < 6)
         {
-            if (hp >= max_hp*0.35f == false)
+            if (hp < max_hp*0.35f)
                  smoke1.particleEmitter.emit = true;
-            if (hp >= max_hp*0.15f == false)
+            if (hp < max_hp*0.15f)
                  smoke2.particleEmitter.emit = true;
-            if (hp >= 0 == false)
+            if (hp < 0)
             {
                 accelerate -= tdt * 12;
                 speed -= tdt * 12;
                 max_speed -= tdt * 12;
                 Destroy(gameObject, 10);
-                if (hp >= 0 == false && hp <= -200 == false)
+                if (hp < 0 && hp > -200)
                 {
                     hp = -1000;
                     controller1.GetComponent<police_status>().exp = controller1.GetComponent<police_status>().exp + 25;

@@ -43,8 +43,8 @@ public class controller_thief : MonoBehaviour
         timer -= tdt;
 
         transform.Translate(Vector3.forward * tdt * speed);
-        if (transform.position.x > 2.5f || transform.position.x >= -2.5f == false)
-            if (speed <= 3.29f == false)
+        if (transform.position.x > 2.5f || transform.position.x < -2.5f)
+            if (speed > 3.29f)
                 speed -= tdt * 10;
 
         Ray_pivots();
@@ -52,24 +52,24 @@ public class controller_thief : MonoBehaviour
         {
             act = 1;
             action = 1;
-            if (left_hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+            if (left_hit.distance < 2.8f && speed > 1 && speed > 0)
                 speed -= tdt * 5 * (2.8f - left_hit.distance);
         }
         if (right_ray == 1)
         {
             act = -1;
             action = 1;
-            if (hit.distance >= 2.8f == false && speed <= 1 == false && speed <= 0 == false)
+            if (hit.distance < 2.8f && speed > 1 && speed > 0)
                 speed -= tdt * 5 * ((2.8f - hit.distance) * 2);
         }
         if (left_ray == 1 && right_ray == 1)
         {
             if (action == 0)
             {
-                if (transform.position.x <= 1.7f == false)
+                if (transform.position.x > 1.7f)
                     act = -1;
-                if (transform.position.x >= 1.7f == false)
-                    if (transform.position.x <= -3 == false)
+                if (transform.position.x < 1.7f)
+                    if (transform.position.x > -3)
                         act = 1;
                 action = 1;
             }
@@ -77,19 +77,19 @@ public class controller_thief : MonoBehaviour
         else if (left_ray == 0 && right_ray == 0)
             action = 0;
 
-        if (transform.position.x >= -2 == false && action == 0)
+        if (transform.position.x < -2 && action == 0)
         {
             act = 1;
             action = 1;
         }
-        if (transform.position.x <= 2 == false && action == 0)
+        if (transform.position.x > 2 && action == 0)
         {
             act = -1;
             action = 1;
         }
 
         Effects();
-        if (speed >= 0 == false)
+        if (speed < 0)
             speed = 0;
         PCcontrol();
     }
@@ -101,7 +101,7 @@ public class controller_thief : MonoBehaviour
             if (act == -1)
             {
                 transform.Translate(-Vector3.right * tdt * (speed / (skin.transform.eulerAngles.y - 257)) * 5);
-                if (skin.transform.eulerAngles.y <= 260 == false)
+                if (skin.transform.eulerAngles.y > 260)
                 {
                     float a = skin.transform.eulerAngles.y - tdt * (skin.transform.eulerAngles.y - 260) * 2.2f;
                     Vector3 b = skin.transform.eulerAngles;
@@ -115,13 +115,13 @@ public class controller_thief : MonoBehaviour
                     b.y = a;
                     skin.transform.eulerAngles = b;
                 }
-                if (speed <= 8 == false)
+                if (speed > 8)
                     speed -= tdt * 1;
             }
             if (act == 1)
             {
                 transform.Translate(Vector3.right * tdt * (speed / (283 - skin.transform.eulerAngles.y)) * 5);
-                if (skin.transform.eulerAngles.y >= 280 == false)
+                if (skin.transform.eulerAngles.y < 280)
                 {
                     float a = skin.transform.eulerAngles.y + tdt * (280 - skin.transform.eulerAngles.y) * 2.2f;
                     Vector3 b = skin.transform.eulerAngles;
@@ -135,13 +135,13 @@ public class controller_thief : MonoBehaviour
                     b.y = a;
                     skin.transform.eulerAngles = b;
                 }
-                if (speed <= 8 == false)
+                if (speed > 8)
                     speed -= tdt * 1;
             }
         }
         else
         {
-            if (skin.transform.eulerAngles.y >= 270.4f == false)
+            if (skin.transform.eulerAngles.y < 270.4f)
             {
                 float a = skin.transform.eulerAngles.y + tdt * 10;
                 Vector3 b = skin.transform.eulerAngles;
@@ -149,7 +149,7 @@ public class controller_thief : MonoBehaviour
                 skin.transform.eulerAngles = b;
                 transform.Translate(Vector3.right * tdt * (speed / 12) * (-1));
             }
-            if (skin.transform.eulerAngles.y <= 269.6f == false)
+            if (skin.transform.eulerAngles.y > 269.6f)
             {
                 float a = skin.transform.eulerAngles.y - tdt * 10;
                 Vector3 b = skin.transform.eulerAngles;
@@ -157,7 +157,7 @@ public class controller_thief : MonoBehaviour
                 skin.transform.eulerAngles = b;
                 transform.Translate(Vector3.right * tdt * (speed / 12));
             }
-            if (speed >= max_speed == false)
+            if (speed < max_speed)
                 speed += tdt * 3;
         }
     }
@@ -176,7 +176,7 @@ public class controller_thief : MonoBehaviour
         if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hitwarn, 1))
         {
             if (hits == 0)
-                if (speed <= 7.5f == false)
+                if (speed > 7.5f)
                 {
                     GameObject clone = null;
                     clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
@@ -199,19 +199,19 @@ public class controller_thief : MonoBehaviour
 
     public virtual void Effects()
     {
-        if (Vector3.Distance(controller1.transform.position, transform.position) >= 6 == false)
+        if (Vector3.Distance(controller1.transform.position, transform.position) < 6)
         {
-            if (hp >= max_hp * 0.35f == false)
+            if (hp < max_hp * 0.35f)
                 smoke1.particleEmitter.emit = true;
-            if (hp >= max_hp * 0.15f == false)
+            if (hp < max_hp * 0.15f)
                 smoke2.particleEmitter.emit = true;
-            if (hp >= 0 == false)
+            if (hp < 0)
             {
                 accelerate -= tdt * 12;
                 speed -= tdt * 12;
                 max_speed -= tdt * 12;
                 Destroy(gameObject, 10);
-                if (hp >= 0 == false && hp <= -200 == false)
+                if (hp < 0 && hp > -200)
                 {
                     hp = -1000;
                     controller1.GetComponent<police_status>().exp = controller1.GetComponent<police_status>().exp + 25;

@@ -17,7 +17,7 @@ public class noend : MonoBehaviour
     {
         if (scene == 0)
         {
-            if (transform.position.z <= scene1.transform.position.z + 100 == false)
+            if (transform.position.z > scene1.transform.position.z + 100)
             {
                 Vector3 positions = scene1.transform.position;
                 positions.z = scene1.transform.position.z + 1930;
@@ -27,7 +27,7 @@ public class noend : MonoBehaviour
         }
         else
         {
-            if (transform.position.z <= scene2.transform.position.z + 100 == false)
+            if (transform.position.z > scene2.transform.position.z + 100)
             {
                 Vector3 positions = scene2.transform.position;
                 positions.z = scene2.transform.position.z + 1930;

@@ -201,13 +201,12 @@ public class controller_cop : MonoBehaviour
                 }
                 else
                 {
-                    int a = 260;
                     Vector3 b = skin.transform.eulerAngles;
-                    b.y = a;
+                    b.y = 260;
                     skin.transform.eulerAngles = b;
                 }
                 if (speed > 8)
-                    speed -= tdt*1;
+                    speed -= tdt;
             }
             if (act == 1)
             {
@@ -221,13 +220,12 @@ public class controller_cop : MonoBehaviour
                 }
                 else
                 {
-                    int a = 280;
                     Vector3 b = skin.transform.eulerAngles;
-                    b.y = a;
+                    b.y = 280;
                     skin.transform.eulerAngles = b;
                 }
                 if (speed > 8)
-                    speed -= tdt*1;
+                    speed -= tdt;
             }
         }
         else
@@ -284,14 +282,13 @@ public class controller_cop : MonoBehaviour
             else
                 left_ray = 0;
 
-            RaycastHit hitwarn = new RaycastHit();
+            RaycastHit hitwarn;
             if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hitwarn, 1))
             {
                 if (hits == 0)
                     if (speed > 7.5f)
                     {
-                        GameObject clone = null;
-                        clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
+                        GameObject clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
                         clone.particleEmitter.emit = true;
                         hp -= 30;
                     }
@@ -385,8 +382,7 @@ public class controller_cop : MonoBehaviour
     {
         ContactPoint contact = collision.contacts[0];
         hp-=10;
-        GameObject clone = null;
-        clone = (GameObject)Instantiate(hit2, contact.point, hit2.transform.rotation);
+        GameObject clone = (GameObject)Instantiate(hit2, contact.point, hit2.transform.rotation);
         clone.transform.parent = transform;
         clone.particleEmitter.emit = true;
         speed -= speed / 10;

@@ -110,13 +110,12 @@ public class controller_thief : MonoBehaviour
                 }
                 else
                 {
-                    int a = 260;
                     Vector3 b = skin.transform.eulerAngles;
-                    b.y = a;
+                    b.y = 260;
                     skin.transform.eulerAngles = b;
                 }
                 if (speed > 8)
-                    speed -= tdt * 1;
+                    speed -= tdt;
             }
             if (act == 1)
             {
@@ -130,13 +129,12 @@ public class controller_thief : MonoBehaviour
                 }
                 else
                 {
-                    int a = 280;
                     Vector3 b = skin.transform.eulerAngles;
-                    b.y = a;
+                    b.y = 280;
                     skin.transform.eulerAngles = b;
                 }
                 if (speed > 8)
-                    speed -= tdt * 1;
+                    speed -= tdt;
             }
         }
         else
@@ -172,14 +170,13 @@ public class controller_thief : MonoBehaviour
         else
             left_ray = 0;
 
-        RaycastHit hitwarn = new RaycastHit();
+        RaycastHit hitwarn;
         if (Physics.Raycast(new Vector3(transform.position.x, 0, transform.position.z), transform.TransformDirection(Vector3.forward), out hitwarn, 1))
         {
             if (hits == 0)
                 if (speed > 7.5f)
                 {
-                    GameObject clone = null;
-                    clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
+                    GameObject clone = (GameObject)Instantiate(hit1, hitwarn.point, hit1.transform.rotation);
                     clone.particleEmitter.emit = true;
                     hp -= 30;
                 }
@@ -231,8 +228,7 @@ public class controller_thief : MonoBehaviour
     {
         ContactPoint contact = collision.contacts[0];
         hp -= 10;
-        GameObject clone = null;
-        clone = (GameObject)Instantiate(hit2, contact.point, hit2.transform.rotation);
+        GameObject clone = (GameObject)Instantiate(hit2, contact.point, hit2.transform.rotation);
         clone.transform.parent = transform;
         clone.particleEmitter.emit = true;
         speed -= speed / 10;

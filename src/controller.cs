@@ -98,9 +98,8 @@ public class controller : MonoBehaviour {
 
 
 						//эффект удара
-						GameObject A;
-						A = Instantiate(hit1, hit.point, hit1.transform.rotation) as GameObject;
-                        A.particleEmitter.emit = true;
+						GameObject clone = Instantiate(hit1, hit.point, hit1.transform.rotation) as GameObject;
+                        clone.particleEmitter.emit = true;
 
 						//кидаем в копилку опыта
 						GetComponent<police_status>().exp = GetComponent<police_status>().exp + 4;
@@ -174,10 +173,8 @@ public class controller : MonoBehaviour {
 			{
 
 				//вращаем кнопки
-				float A;
-				A = 0.3f;
 				Color col = left_bt.color;
-				col.a = A;
+				col.a = 0.3f;
 				left_bt.color = col;
 
 				//двигаемся влево
@@ -203,7 +200,7 @@ public class controller : MonoBehaviour {
 
 
 				//замедление при повороте
-				if(speed > 8*1)
+				if(speed > 8)
 				{
 					speed -= tdt;
 				}
@@ -257,7 +254,7 @@ public class controller : MonoBehaviour {
 
 
 				//замедление при повороте
-				if(speed > 8*1)
+				if(speed > 8)
 				{
 					speed -= tdt;
 				}
@@ -374,7 +371,7 @@ public class controller : MonoBehaviour {
 				}
 
 				//замедление при повороте
-				if(speed > 8*1)
+				if(speed > 8)
 				{
 					speed -= tdt;
 				}
@@ -418,7 +415,7 @@ public class controller : MonoBehaviour {
 
 
 				//замедление при повороте
-				if(speed > 8*1)
+				if(speed > 8)
 				{
 					speed -= tdt;
 				}
@@ -490,10 +487,9 @@ public class controller : MonoBehaviour {
 
 
 
-        GameObject A = null;
-        A = Instantiate(hit2, contact.point, hit2.transform.rotation) as GameObject;
-        A.transform.parent = this.transform;
-        A.particleEmitter.emit = true;
+        GameObject clone = Instantiate(hit2, contact.point, hit2.transform.rotation) as GameObject;
+        clone.transform.parent = this.transform;
+        clone.particleEmitter.emit = true;
 
         speed = speed - speed / 10;
 
